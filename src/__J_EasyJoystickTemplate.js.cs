@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no fields or logic; it only marks the object.
+/// </summary>
+[System.Serializable]
+public class J_EasyJoystickTemplate : MonoBehaviour {
+}
