@@ -211,7 +211,7 @@ public class EnemyManageBasic : MonoBehaviour {
 		while (i < 1.0f)
 		{
 			// A destroyed soldier compares as false, which ends this move and starts the next
-			// spawn; the chain of enemies continues only through this branch.
+			// spawn.
 			if(thisTransform)
 			{	
 				thisTransform.animation.Play("Run");
@@ -233,6 +233,10 @@ public class EnemyManageBasic : MonoBehaviour {
 		// with while still running.
 		shoot = true;
 		print("move completed"); 
+		// Once the soldier that arrived is gone, the next one comes.
+		while (thisTransform)
+			yield return null;
+		completemove();
 
 	}
 	

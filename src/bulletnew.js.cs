@@ -80,6 +80,7 @@ public virtual void RayShoot()
 					hit.collider.transform.parent.parent.tag="EnemyDied";
 					hit.collider.audio.Play();
 					hited=true;
+					HitTarget(hit.collider);
 				}
 				else if(hit.collider.tag == "SoldierHead")
 				{
@@ -91,6 +92,7 @@ public virtual void RayShoot()
 					// Head colliders sit one level below the root, so only the parent is tagged.
 					hit.collider.transform.parent.tag="EnemyDied";
 					hited=true;
+					HitTarget(hit.collider);
 				}
 				else if (hit.collider.tag=="Floor")
 				{print("floor called");
