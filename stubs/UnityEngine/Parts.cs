@@ -56,7 +56,7 @@ public class Rigidbody : Component {
 	public Vector3 velocity;
 }
 
-public enum WrapMode { Default, Once, Loop }
+public enum WrapMode { Default, Once }
 
 public class AnimationState {
 	public WrapMode wrapMode;
