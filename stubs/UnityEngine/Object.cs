@@ -204,6 +204,7 @@ public static class Scene {
 		foreach (Component c in o.components.Where(c => !(c is Transform))) {
 			Component n = c.Clone();
 			n.gameObject = copy;
+			if (n is MonoBehaviour b) b.started = false;
 			copy.components.Add(n);
 		}
 		foreach (Transform child in o.transform.children) Copy(child.gameObject, copy.transform);
