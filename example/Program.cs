@@ -10,6 +10,7 @@ public static class Program {
 		BuildScene();
 		PlayerPrefs.SetInt("selectedlevel", level);
 		GameObject shoot = GameObject.Find("Shoot");
+		Transform player = GameObject.Find("MyPlayer").transform;
 		// Walk forward and jump in the first second.
 		Input.axes["Vertical"] = 1;
 		Input.pressed.Add("Jump");
@@ -34,8 +35,8 @@ public static class Program {
 				}
 			}
 			Scene.Frame();
-			if (Time.time < 1 && GameObject.Find("MyPlayer").transform.position.y > height)
-				height = GameObject.Find("MyPlayer").transform.position.y;
+			if (Time.time < 1 && player.position.y > height)
+				height = player.position.y;
 			if (Label("Healthtext") != health)
 				Console.WriteLine("health " + (health = Label("Healthtext")));
 			if (Time.timeScale != scale)
@@ -45,7 +46,7 @@ public static class Program {
 		Console.WriteLine("HighScore " + PlayerPrefs.GetInt("HighScore") + ", IsHighScore " + PlayerPrefs.GetInt("IsHighScore"));
 		Console.WriteLine("level asked: " + (Application.levelAsked ?? "none") + " at " + Time.time.ToString("F1") + " s");
 		Console.WriteLine("player jumped to " + height.ToString("F1") + " m");
-		Console.WriteLine("player at " + GameObject.Find("MyPlayer").transform.position + ", wandering enemy at " + GameObject.Find("Enemy").transform.position);
+		Console.WriteLine("player at " + player.position + ", wandering enemy at " + GameObject.Find("Enemy").transform.position);
 	}
 
 	static string Label (string name) { return GameObject.Find(name).guiText.text; }
