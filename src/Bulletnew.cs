@@ -60,48 +60,42 @@ public virtual void SetUp(GameObject owner)
 
 public virtual void RayShoot()
 {
-	RaycastHit[] hits=null;
 	// Only the 20 units ahead are checked. Every tagged hit in that span gets its effect, not just
 	// the nearest.
-	hits=Physics.RaycastAll(transform.position,transform.forward,20);
+	RaycastHit[] hits=Physics.RaycastAll(transform.position,transform.forward,20);
+	foreach (RaycastHit hit in hits)
 	{
-		RaycastHit hit;
-		RaycastHit[] hitArray=hits;
-		for(System.Int32 hitIndex=0; hitIndex < hitArray.Length; hitIndex++)
+		if (hit.collider)
 		{
-			hit = hitArray[hitIndex];
-			if (hit.collider)
-			{
-				if(hit.collider.tag=="SoldierBody")
-				{print("soldierbody called");
-					GameObject temp = (Instantiate(ParticleHitBlood,hit.point,hit.transform.rotation) as GameObject);
-					Destroy(temp,1);
-					// Body colliders must sit two levels below the enemy root, or this throws.
-					hit.collider.transform.parent.parent.tag="EnemyDied";
-					hit.collider.audio.Play();
-					hited=true;
-					HitTarget(hit.collider);
-				}
-				else if(hit.collider.tag == "SoldierHead")
-				{
-					print("soldierhead called");
-					GameObject temp2 = (Instantiate(ParticleHitBlood,hit.point,hit.transform.rotation) as GameObject);
-					print("my parent is"+hit.collider.transform.name);
-					hit.collider.transform.parent.audio.Play();
-					Destroy(temp2,1);
-					// Head colliders sit one level below the root, so only the parent is tagged.
-					hit.collider.transform.parent.tag="EnemyDied";
-					hited=true;
-					HitTarget(hit.collider);
-				}
-				else if (hit.collider.tag=="Floor")
-				{print("floor called");
-					GameObject temp = (Instantiate(Particlesmoke,hit.point,hit.transform.rotation) as GameObject);
-					Destroy(temp,5);	
-					hited=true;
-				}
-				
+			if(hit.collider.tag=="SoldierBody")
+			{print("soldierbody called");
+				GameObject temp = (Instantiate(ParticleHitBlood,hit.point,hit.transform.rotation) as GameObject);
+				Destroy(temp,1);
+				// Body colliders must sit two levels below the enemy root, or this throws.
+				hit.collider.transform.parent.parent.tag="EnemyDied";
+				hit.collider.audio.Play();
+				hited=true;
+				HitTarget(hit.collider);
 			}
+			else if(hit.collider.tag == "SoldierHead")
+			{
+				print("soldierhead called");
+				GameObject temp2 = (Instantiate(ParticleHitBlood,hit.point,hit.transform.rotation) as GameObject);
+				print("my parent is"+hit.collider.transform.name);
+				hit.collider.transform.parent.audio.Play();
+				Destroy(temp2,1);
+				// Head colliders sit one level below the root, so only the parent is tagged.
+				hit.collider.transform.parent.tag="EnemyDied";
+				hited=true;
+				HitTarget(hit.collider);
+			}
+			else if (hit.collider.tag=="Floor")
+			{print("floor called");
+				GameObject temp = (Instantiate(Particlesmoke,hit.point,hit.transform.rotation) as GameObject);
+				Destroy(temp,5);	
+				hited=true;
+			}
+			
 		}
 	}
 	// Destroying after the loop lets every hit from this cast spawn its effect first.
@@ -112,16 +106,14 @@ public virtual void RayShoot()
 }
 	public virtual void CameraLookAtTarget()
 	{
-		RaycastHit tempObj = default(RaycastHit);
+		RaycastHit hit;
 		// This looks 1000 units ahead, far beyond the hit cast, so the camera can switch before
 		// impact.
-		if(Physics.Raycast(transform.position,transform.forward,out tempObj,1000))
+		if(Physics.Raycast(transform.position,transform.forward,out hit,1000))
 		{
 			
-			RaycastHit hit=tempObj;
-				
 				// cameraLook limits the camera handoff to once per bullet.
-				if (hit.collider && (hit.collider.gameObject.GetComponent(typeof(DamageManager)) as DamageManager) && !cameraLook)
+				if (hit.collider && hit.collider.gameObject.GetComponent(typeof(DamageManager)) && !cameraLook)
 				{
 				
 					cameraLook = true;
