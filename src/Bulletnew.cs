@@ -69,8 +69,8 @@ public virtual void RayShoot()
 		{
 			if(hit.collider.tag=="SoldierBody")
 			{print("soldierbody called");
-				GameObject temp = (Instantiate(ParticleHitBlood,hit.point,hit.transform.rotation) as GameObject);
-				Destroy(temp,1);
+				GameObject blood = (Instantiate(ParticleHitBlood,hit.point,hit.transform.rotation) as GameObject);
+				Destroy(blood,1);
 				// Body colliders must sit two levels below the enemy root, or this throws.
 				hit.collider.transform.parent.parent.tag="EnemyDied";
 				hit.collider.audio.Play();
@@ -80,10 +80,10 @@ public virtual void RayShoot()
 			else if(hit.collider.tag == "SoldierHead")
 			{
 				print("soldierhead called");
-				GameObject temp2 = (Instantiate(ParticleHitBlood,hit.point,hit.transform.rotation) as GameObject);
+				GameObject blood = (Instantiate(ParticleHitBlood,hit.point,hit.transform.rotation) as GameObject);
 				print("my parent is"+hit.collider.transform.name);
 				hit.collider.transform.parent.audio.Play();
-				Destroy(temp2,1);
+				Destroy(blood,1);
 				// Head colliders sit one level below the root, so only the parent is tagged.
 				hit.collider.transform.parent.tag="EnemyDied";
 				hited=true;
@@ -91,8 +91,8 @@ public virtual void RayShoot()
 			}
 			else if (hit.collider.tag=="Floor")
 			{print("floor called");
-				GameObject temp = (Instantiate(Particlesmoke,hit.point,hit.transform.rotation) as GameObject);
-				Destroy(temp,5);	
+				GameObject smoke = (Instantiate(Particlesmoke,hit.point,hit.transform.rotation) as GameObject);
+				Destroy(smoke,5);	
 				hited=true;
 			}
 			

@@ -259,8 +259,8 @@ public class EnemyManageBasic : MonoBehaviour {
 						StartCoroutine(getdamage());
 						// The blood effect is spawned at the camera so each enemy shot shows as a
 						// hit on the player, and removed after 0.8 seconds.
-						GameObject	badguy=Instantiate(ParticleHitBloodcamera,mycam.position,Quaternion.Euler(-90,0,0))as GameObject;
-						Destroy (badguy , 0.8f);
+						GameObject	blood=Instantiate(ParticleHitBloodcamera,mycam.position,Quaternion.Euler(-90,0,0))as GameObject;
+						Destroy (blood , 0.8f);
 						}
 				
 	}
